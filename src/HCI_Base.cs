@@ -697,9 +697,7 @@ public class HCI_Base : MonoBehaviour {
 					HCI_Tools.Register_Stauts=49;				
 				} else if(HCI_R_buf [10] == 53){
 					Debug.Log("register_changeing Roaming");
-					// The roaming branch sets signal_changeing, not register_changeing, so the
-					// registration screen is not flagged for roaming.
-					HCI_Tools.signal_changeing=true;
+					HCI_Tools.register_changeing=true;
 					HCI_Tools.Register_Stauts=53;
 				}else {
 					Debug.Log("Not Regested");
