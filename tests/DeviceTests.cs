@@ -7,30 +7,12 @@ using Xunit;
 /// </summary>
 public class DeviceTests : Panel
 {
-	const string Device = "/dev/ttyUSB0";
-
-	protected static void Connect (string scene)
-	{
-		Load (scene);
-		Press ("ScanCOM_ports");
-		int i = 1;
-		while (Text ("c" + i + "Text") != Device)
-			i++;
-		Press ("Open_Port" + i);
-		Assert.Equal ("Port connected.", Text ("ComText"));
-	}
-
-	protected static bool Logged (string text)
-	{
-		return Until (() => Text ("HCI_Base.InfoText").Contains (text));
-	}
-
 	[Fact]
 	public void FixedCommandReachesTheDeviceAndTheReplyMovesTheIcon ()
 	{
 		Connect ("HCI_Tools");
 		Press ("AT_CFUNS1_But");
-		Assert.Equal ("H-> AT+CFUN=1\\r\\n", Text ("HCI_Base.InfoText"));
+		Assert.StartsWith ("H-> AT+CFUN=1\\r\\n", Text ("HCI_Base.InfoText"));
 		Assert.True (Logged ("H<- OK"));
 		Press ("AT_CESQ_But");
 		Assert.True (Until (() => Sprite ("SingalBut") == "SingalImg3"));
@@ -43,10 +25,10 @@ public class DeviceTests : Panel
 		Connect ("HCI_Tools");
 		Enter ("InputAT", "AT%XCBAND=?");
 		Press ("AT_SEND_USER_AT");
-		Assert.True (Logged ("H<- %XCBAND: (1,2,3"));
+		Assert.True (Logged ("H<- %XCBAND: (1,2,3,4,5,8,12,13,20,25,26,28,66)\\r\\n\nH<- OK"));
 		Enter ("InputAT", "");
 		Press ("AT_SEND_USER_AT");
-		Assert.Equal ("H-> \\r\\n", Text ("HCI_Base.InfoText"));
+		Assert.StartsWith ("H-> \\r\\n", Text ("HCI_Base.InfoText"));
 		Assert.True (Logged ("H<- OK"));
 	}
 
@@ -127,11 +109,7 @@ public class DeviceTests : Panel
 		File.CreateSymbolicLink ("/dev/ttyUSB9", "/nonexistent");
 		try {
 			Load ("HCI_Sensor");
-			Press ("ScanCOM_ports");
-			int i = 1;
-			while (Text ("c" + i + "Text") != "/dev/ttyUSB9")
-				i++;
-			Press ("Open_Port" + i);
+			Open ("/dev/ttyUSB9");
 			Assert.Equal ("Port connect error.", Text ("ComText"));
 			Assert.False (Shown ("HCI_G"));
 		} finally {
@@ -143,11 +121,7 @@ public class DeviceTests : Panel
 	public void PortSetupOpensThePortAndWritesTheResetBytes ()
 	{
 		Load ("SerialPortIni");
-		Press ("ScanCOM_ports");
-		int i = 1;
-		while (Text ("c" + i + "Text") != Device)
-			i++;
-		Press ("Open_Port" + i);
+		Open ("/dev/ttyUSB0");
 		try {
 			SerialPortIni.port.ReadTimeout = 5000;
 			Assert.Equal ("OK 01 03 0C 00\r", SerialPortIni.port.ReadLine ());

@@ -80,6 +80,34 @@ public abstract class Panel
 	}
 
 	/// <summary>
+	/// Lists the ports and opens the device stand-in's, /dev/ttyUSB0 (run through
+	/// stubs/with-device.sh).
+	/// </summary>
+	protected static void Connect (string scene)
+	{
+		Load (scene);
+		Open ("/dev/ttyUSB0");
+		Assert.Equal ("Port connected.", Text ("ComText"));
+	}
+
+	/// <summary>
+	/// Lists the ports and presses the Open_PortN button whose text is port.
+	/// </summary>
+	protected static void Open (string port)
+	{
+		Press ("ScanCOM_ports");
+		int i = 1;
+		while (Text ("c" + i + "Text") != port)
+			i++;
+		Press ("Open_Port" + i);
+	}
+
+	protected static bool Logged (string text)
+	{
+		return Until (() => Text ("HCI_Base.InfoText").Contains (text));
+	}
+
+	/// <summary>
 	/// Hands a device line to the panel byte by byte, as the serial link does.
 	/// </summary>
 	protected static void Receive (string line)
