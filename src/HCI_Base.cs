@@ -706,6 +706,10 @@ public class HCI_Base : MonoBehaviour {
 				
 			}			// change status
 		}		
+		// A line that answers the scanner's version query starts with the three ROM version digits.
+		if (hci0_command == AT_G_VERSION && hci_scanner) {
+			hci_scanner.Spp_Get_Version ("" + Int_To_Char (HCI_R_buf [0]) + Int_To_Char (HCI_R_buf [1]) + Int_To_Char (HCI_R_buf [2]));
+		}
 		Clear_RX_Buf();
 	}//final End
 

@@ -73,6 +73,8 @@ public class HCI_Scanner : MonoBehaviour
 	/// </summary>
 	byte[] MNG_LE_EXT_SCAN_ENABLE_REQ = { 0x15, 0x00, 0x00, 0xD1, 0x63, 0x0E, 0x00, 0x00, 0x00, 
 		0x01, 0x01, 0x40, 0x00, 0x40, 0x00, 0x01, 0x00, 0x00, 0x00, 0x00, 0x00, }; //active always
+	byte[] HCI_RESET = { 0x01, 0x03, 0x0C, 0x00 };
+	byte[] HCI_READ_LOCAL_VERSION = { 0x01, 0x01, 0x10, 0x00 };
 	byte[] MNG_LE_EXT_SCAN_DISABLE_REQ = { 0x07, 0x00, 0x00, 0xD1, 0x64, 0x00, 0x00 };
 	byte[] MNG_LE_EXT_CREATE_CONN_REQ = { 0x21, 0x00, 0x00, 0xD1, 0x3B, 0x1A, 0x00, 0x00, 0x00, 
 		0x00, 0x33, 0x21, 0xA1, 0x07, 0x18, 0x00, 0x01, 0x20, 0x00, 0x20, 0x00, 0x20, 0x00, 0x20, 
@@ -116,8 +118,17 @@ public class HCI_Scanner : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// Shows the connection address, bytes 10 to 15 of MNG_LE_EXT_CREATE_CONN_REQ, as 12 lowercase
+	/// hex digits.
+	/// </summary>
 	void Redraw_Adr ()
 	{
+		string adr = string.Empty;
+		for (int i = 10; i < 16; i++) {
+			adr = adr + MNG_LE_EXT_CREATE_CONN_REQ [i].ToString ("x2");
+		}
+		AdrInput.GetComponent<InputField> ().text = adr;
 	}
 
 
@@ -251,15 +262,18 @@ public class HCI_Scanner : MonoBehaviour
 
 
 	/// <summary>
-	/// Only an entry of exactly four characters counts. In that case the current
-	/// HCI_Menu.ScanIntervalH and ScanIntervalL are saved; otherwise nothing is stored and an error
-	/// is shown. The duration, period and window handlers follow the same pattern.
+	/// Only an entry of exactly four characters counts. In that case the first two hex characters
+	/// become HCI_Menu.ScanIntervalH and the last two ScanIntervalL, and both are saved; otherwise
+	/// nothing is stored and an error is shown. The duration, period and window handlers follow the
+	/// same pattern.
 	/// </summary>
 	public void Input_Interval_EndEditBut ()
 	{
 		InputField mainInputField = InputInterval.GetComponent<InputField> ();
 		string x = mainInputField.text;
 		if (x.Length == 4) {
+			HCI_Menu.ScanIntervalH = MacString_To_Byte (x, 0);
+			HCI_Menu.ScanIntervalL = MacString_To_Byte (x, 2);
 			PlayerPrefs.SetInt ("ScanIntervalH", HCI_Menu.ScanIntervalH);
 			PlayerPrefs.SetInt ("ScanIntervalL", HCI_Menu.ScanIntervalL);
 			textstruct.text = "Scan Interval updated";
@@ -273,6 +287,8 @@ public class HCI_Scanner : MonoBehaviour
 		InputField mainInputField = InputDuration.GetComponent<InputField> ();
 		string x = mainInputField.text;
 		if (x.Length == 4) {
+			HCI_Menu.ScanDurationH = MacString_To_Byte (x, 0);
+			HCI_Menu.ScanDurationL = MacString_To_Byte (x, 2);
 			PlayerPrefs.SetInt ("ScanDurationH", HCI_Menu.ScanDurationH);
 			PlayerPrefs.SetInt ("ScanDurationL", HCI_Menu.ScanDurationL);
 			textstruct.text = "Scan Duration updated";
@@ -286,6 +302,8 @@ public class HCI_Scanner : MonoBehaviour
 		InputField mainInputField = InputPeriode.GetComponent<InputField> ();
 		string x = mainInputField.text;
 		if (x.Length == 4) {
+			HCI_Menu.ScanPeriodeH = MacString_To_Byte (x, 0);
+			HCI_Menu.ScanPeriodeL = MacString_To_Byte (x, 2);
 			PlayerPrefs.SetInt ("ScanPeriodeH", HCI_Menu.ScanPeriodeH);
 			PlayerPrefs.SetInt ("ScanPeriodeL", HCI_Menu.ScanPeriodeL);
 			textstruct.text = "Scan Periode updated";
@@ -299,6 +317,8 @@ public class HCI_Scanner : MonoBehaviour
 		InputField mainInputField = InputWindow.GetComponent<InputField> ();
 		string x = mainInputField.text;
 		if (x.Length == 4) {
+			HCI_Menu.ScanWindowH = MacString_To_Byte (x, 0);
+			HCI_Menu.ScanWindowL = MacString_To_Byte (x, 2);
 			PlayerPrefs.SetInt ("ScanWindowH", HCI_Menu.ScanWindowH);
 			PlayerPrefs.SetInt ("ScanWindowL", HCI_Menu.ScanWindowL);
 			textstruct.text = "Scan Window updated";
@@ -307,8 +327,22 @@ public class HCI_Scanner : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Takes exactly 12 hex characters as the connection address.
+	/// </summary>
 	public void Mac_EndEditBut ()
 	{
+		InputField mainInputField = AdrInput.GetComponent<InputField> ();
+		string x = mainInputField.text;
+		if (x.Length == 12) {
+			for (int i = 0; i < 6; i++) {
+				MNG_LE_EXT_CREATE_CONN_REQ [10 + i] = (byte)MacString_To_Byte (x, i * 2);
+			}
+			Redraw_Adr ();
+			textstruct.text = "Address updated";
+		} else {
+			textstruct.text = "Address error";
+		}
 	}
 
 	void Backup_Adr ()
@@ -408,14 +442,17 @@ public class HCI_Scanner : MonoBehaviour
 
 	public void HCI_ResetBut ()
 	{
+		HCI_Base.Send_Data (HCI_RESET, HCI_Base.AT_AT);
 	}
 
 	public void HCI_GetVersionBut ()
 	{
+		HCI_Base.Send_Data (HCI_READ_LOCAL_VERSION, HCI_Base.AT_G_VERSION);
 	}
 
 	public void HCI_GetVersionBut1 ()
 	{
+		HCI_Base.Send_Data (HCI_READ_LOCAL_VERSION, HCI_Base.AT_G_VERSION);
 		InitBut.SetActive(true);
 	}
 
@@ -430,7 +467,8 @@ public class HCI_Scanner : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Works as a toggle: a second press only clears the flag and label. x refers to the field
+	/// Works as a toggle: a second press clears the flag and label and sends the disable request.
+	/// Starting sends the filled enable request. x refers to the field
 	/// array itself, not a copy, so the written settings stay in MNG_LE_EXT_SCAN_ENABLE_REQ. Each
 	/// 16-bit setting goes low byte first; an interval of 0x0120, for example, gives x[11] = 0x20
 	/// and x[12] = 0x01. The byte casts keep only the low 8 bits, so a stored 300 becomes 44.
@@ -442,6 +480,7 @@ public class HCI_Scanner : MonoBehaviour
 			Text New_Text = ScanTxt.GetComponent<Text> ();
 			New_Text.text = "Scan";
 			textstruct.text = "Scan stop";
+			HCI_Base.Send_Data (MNG_LE_EXT_SCAN_DISABLE_REQ, HCI_Base.AT_AT);
 		} else {
 			ble_scanning = true;
 			byte[] x = MNG_LE_EXT_SCAN_ENABLE_REQ;
@@ -457,6 +496,7 @@ public class HCI_Scanner : MonoBehaviour
 			x[18] = (byte)HCI_Menu.ScanDurationH;
 			x[19] = (byte)HCI_Menu.ScanPeriodeL;
 			x[20] = (byte)HCI_Menu.ScanPeriodeH;
+			HCI_Base.Send_Data (x, HCI_Base.AT_AT);
 			Text New_Text = ScanTxt.GetComponent<Text> ();
 			New_Text.text = "Stop";
 			textstruct.text = "Scanning!!!!";
@@ -465,10 +505,12 @@ public class HCI_Scanner : MonoBehaviour
 
 	void Send_Conn_Req ()
 	{
+		HCI_Base.Send_Data (MNG_LE_EXT_CREATE_CONN_REQ, HCI_Base.AT_AT);
 	}
 
 	/// <summary>
-	/// While scanning, the flag and label are reset and Send_Conn_Req is delayed by 0.5 s. When
+	/// While scanning, the flag and label are reset, the disable request is sent and Send_Conn_Req
+	/// is delayed by 0.5 s. When
 	/// idle, Send_Conn_Req runs at once.
 	/// </summary>
 	public void MNG_LE_Conn_But ()
@@ -478,6 +520,7 @@ public class HCI_Scanner : MonoBehaviour
 			Text New_Text = ScanTxt.GetComponent<Text> ();
 			New_Text.text = "Scan";
 			textstruct.text = "Scan stop";
+			HCI_Base.Send_Data (MNG_LE_EXT_SCAN_DISABLE_REQ, HCI_Base.AT_AT);
 			Invoke ("Send_Conn_Req", (0.5f));
 		} else {
 			Send_Conn_Req ();
@@ -513,5 +556,11 @@ public class HCI_Scanner : MonoBehaviour
 		return 0;
 	}
 
-
+	/// <summary>
+	/// The two hex characters of x at index i as one byte value: "0120" at 2 gives 0x20.
+	/// </summary>
+	int MacString_To_Byte (string x, int i)
+	{
+		return MacString_To_Int (x [i]) * 16 + MacString_To_Int (x [i + 1]);
+	}
 }
