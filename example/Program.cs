@@ -22,27 +22,26 @@ public static class Program
 		}) { IsBackground = true }.Start ();
 
 		double waitUntil = 0;
-		while (true) {
-			Scene.Frame ();
+		bool done = false;
+		while (!done) {
+			Scene.Frame (() => {
+				string line;
+				if (PlayerLoop.Now < waitUntil || !lines.TryTake (out line)) {
+					done = lines.IsCompleted && PlayerLoop.Now >= waitUntil;
+					return;
+				}
+				line = line.Trim ();
+				if (Console.IsInputRedirected)
+					Console.WriteLine ("> " + line);
+				int eq = line.IndexOf ('=');
+				if (line == "quit")
+					done = true;
+				else if (line.StartsWith ("wait "))
+					waitUntil = PlayerLoop.Now + double.Parse (line.Substring (5), CultureInfo.InvariantCulture);
+				else if (eq > 0 ? !Scene.Enter (line.Substring (0, eq), line.Substring (eq + 1)) : line != "" && !Scene.Press (line))
+					Console.WriteLine ("No such button or input field: " + line);
+			});
 			Thread.Sleep (15);
-			if (PlayerLoop.Now < waitUntil)
-				continue;
-			string line;
-			if (!lines.TryTake (out line)) {
-				if (lines.IsCompleted)
-					break;
-				continue;
-			}
-			line = line.Trim ();
-			if (Console.IsInputRedirected)
-				Console.WriteLine ("> " + line);
-			int eq = line.IndexOf ('=');
-			if (line == "quit")
-				break;
-			if (line.StartsWith ("wait "))
-				waitUntil = PlayerLoop.Now + double.Parse (line.Substring (5), CultureInfo.InvariantCulture);
-			else if (eq > 0 ? !Scene.Enter (line.Substring (0, eq), line.Substring (eq + 1)) : line != "" && !Scene.Press (line))
-				Console.WriteLine ("No such button or input field: " + line);
 		}
 	}
 }

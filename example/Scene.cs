@@ -96,11 +96,12 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// Runs one frame and prints each text, input text, sprite and shown state that changed.
+	/// Runs one frame, with input after the new scripts' Start, and prints each text, input text,
+	/// sprite and shown state that changed.
 	/// </summary>
-	public static void Frame ()
+	public static void Frame (Action input = null)
 	{
-		PlayerLoop.RunFrame ();
+		PlayerLoop.RunFrame (input);
 		foreach (KeyValuePair<string, GameObject> s in shown.ToList ()) {
 			Print (s.Key, "", s.Value.activeSelf ? "shown" : "hidden");
 			Print (s.Key, " text", s.Value.GetComponent<Text> ()?.text);

@@ -100,8 +100,9 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// The engine's frame: Start once on each new behaviour, Update on each behaviour of an active
-	/// object, then the Invoke timers that are due, then a scene load that was asked for.
+	/// The engine's frame: Start once on each new behaviour, the host's input (clicks and typing),
+	/// Update on each behaviour of an active object, then the Invoke timers that are due, then a
+	/// scene load that was asked for.
 	/// </summary>
 	public static class PlayerLoop
 	{
@@ -119,7 +120,7 @@ namespace UnityEngine
 
 		public static double Now { get { return clock.Elapsed.TotalSeconds; } }
 
-		public static void RunFrame ()
+		public static void RunFrame (Action input = null)
 		{
 			List<MonoBehaviour> behaviours = GameObject.all.Where (go => go.activeSelf)
 				.SelectMany (go => go.components.OfType<MonoBehaviour> ()).ToList ();
@@ -127,6 +128,8 @@ namespace UnityEngine
 				b.started = true;
 				Call (b, "Start");
 			}
+			if (input != null)
+				input ();
 			foreach (MonoBehaviour b in behaviours.Where (b => b && b.gameObject.activeSelf))
 				Call (b, "Update");
 			foreach (Timer t in timers.Where (t => t.due <= Now).OrderBy (t => t.due).ThenBy (t => t.order).ToList ()) {
