@@ -625,8 +625,9 @@ public class HCI_Base : MonoBehaviour {
 
 	/// <summary>
 	/// Echoes the finished line into the info log with CR, LF and other control bytes made visible,
-	/// picks out signal, band and registration values for HCI_Tools, then always empties the buffer
-	/// so the next line starts at index 0.
+	/// picks out signal, band and registration values for HCI_Tools and, while the version query is
+	/// outstanding, the ROM version for HCI_Scanner, then always empties the buffer so the next line
+	/// starts at index 0.
 	/// </summary>
 	public static void AT_Decode(){
 		infostruct.text = infostruct.text +"\nH<- ";
@@ -706,7 +707,6 @@ public class HCI_Base : MonoBehaviour {
 				
 			}			// change status
 		}		
-		// A line that answers the scanner's version query starts with the three ROM version digits.
 		if (hci0_command == AT_G_VERSION && hci_scanner) {
 			hci_scanner.Spp_Get_Version ("" + Int_To_Char (HCI_R_buf [0]) + Int_To_Char (HCI_R_buf [1]) + Int_To_Char (HCI_R_buf [2]));
 		}
