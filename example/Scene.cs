@@ -64,18 +64,11 @@ public static class Scene
 	/// </summary>
 	public static bool Press (string method)
 	{
-		foreach (MonoBehaviour script in behaviours) {
-			MethodInfo m = script.GetType ().GetMethod (method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
-			if (m == null)
-				continue;
-			try {
-				m.Invoke (script, null);
-			} catch (TargetInvocationException e) {
-				Debug.LogError (e.InnerException);
-			}
-			return true;
-		}
-		return false;
+		MonoBehaviour script = behaviours.FirstOrDefault (b => b.GetType ().GetMethod (method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes) != null);
+		if (script == null)
+			return false;
+		PlayerLoop.Call (script, method);
+		return true;
 	}
 
 	/// <summary>

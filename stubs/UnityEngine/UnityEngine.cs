@@ -154,7 +154,7 @@ namespace UnityEngine
 		}
 
 		// A script's exception is logged and the loop goes on, as in Unity.
-		static void Call (MonoBehaviour b, string method)
+		public static void Call (MonoBehaviour b, string method)
 		{
 			MethodInfo m = b.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
 			if (m == null)
