@@ -645,9 +645,9 @@ public class HCI_Base : MonoBehaviour {
 				infostruct.text = infostruct.text + ((char) HCI_R_buf [i]);			
 		}	
 		//test if command AT+GETID
-		if (hci0_r_cnt == 10) {   // AT+GETIDxxxx
+		if (hci0_r_cnt == 10 && hci_sensor) {   // AT+GETIDxxxx
 			// Matches the ASCII bytes "AT+GETID" followed by a two-byte tail, ten bytes in all
-			// including CR LF. hci_sensor is used without a presence check here.
+			// including CR LF; only the sensor panel answers it.
 			if (HCI_R_buf [0] == 65 && HCI_R_buf [1] == 84 && HCI_R_buf [2] == 43 && HCI_R_buf [3] == 71 && HCI_R_buf [4] == 69 && HCI_R_buf [5] == 84 && HCI_R_buf [6] == 73 && HCI_R_buf [7] == 68){
 				hci_sensor.PublishID_EndEditBut ();
 			}

@@ -428,10 +428,11 @@ public class HCI_Scanner : MonoBehaviour
 
 	/// <summary>
 	/// Returning the version to "?" means a later BLe_Initial_But call is refused until a new
-	/// version arrives.
+	/// version arrives. Timed steps still pending are dropped.
 	/// </summary>
 	public void Port_Disconnect ()
 	{
+		CancelInvoke ();
 		rom_version = "?";
 		ble_rom_ver.text =  "ROM Version:" + rom_version;
 		InitBut.SetActive(false);

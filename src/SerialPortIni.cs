@@ -40,7 +40,8 @@ public class SerialPortIni : MonoBehaviour
     /// </summary>
     public static SerialPort port;                      // serial port object
     /// <summary>
-    /// Only tracks ports opened by this instance. A rescan closes the port only when this is true.
+    /// Only tracks ports opened by this instance. A rescan or a new open closes the port only when
+    /// this is true.
     /// </summary>
     private bool port_is_open;                      // true if the port is currently open
 
@@ -210,6 +211,9 @@ public class SerialPortIni : MonoBehaviour
     // Opens selected port
     private void Open_Port(int which)
     {
+        if (port_is_open)
+            port.Close();
+        port_is_open = false;
         port = new SerialPort(ports[which], 115200, Parity.None, 8, StopBits.One); // set up serial port
         port.Handshake = Handshake.None;
         // SerialPort.Open throws when the port cannot be opened, so the IsOpen check below only

@@ -125,6 +125,10 @@ public class DeviceTests : Panel
 		try {
 			SerialPortIni.port.ReadTimeout = 5000;
 			Assert.Equal ("OK 01 03 0C 00\r", SerialPortIni.port.ReadLine ());
+			// Opening again releases the port opened before.
+			var first = SerialPortIni.port;
+			Press ("Open_Port1");
+			Assert.False (first.IsOpen);
 		} finally {
 			SerialPortIni.port.Close ();
 		}

@@ -30,6 +30,8 @@ public class ReceiveTests : Panel
 	[Fact]
 	public void BandReplySetsTheBandButTheListIsSkipped ()
 	{
+		// A line for the sensor panel is only logged here.
+		Receive ("AT+GETID\r\n");
 		Receive ("%XCBAND: (1,2,3,4,5,8,12,13,20,25,26,28,66)\r\n");
 		Assert.Equal (string.Empty, Text ("BandTxt"));
 		Receive ("%XCBAND: 20\r\n");

@@ -43,9 +43,16 @@ public class ScannerTests : Panel
 		Assert.Equal ("Scan Interval updated", Text ("HCI_Scanner.InfoText"));
 		Assert.Equal (0x20, PlayerPrefs.GetInt ("ScanIntervalL"));
 		Assert.Equal (0x01, PlayerPrefs.GetInt ("ScanIntervalH"));
+		Enter ("InputWindow", "0030");
+		Press ("Input_Window_EndEditBut");
+		Enter ("InputDuration", "0102");
+		Press ("Input_Duration_EndEditBut");
+		Enter ("InputPeriode", "0304");
+		Press ("Input_Periode_EndEditBut");
+		Assert.Equal ("Scan Periode updated", Text ("HCI_Scanner.InfoText"));
 		Press ("MNG_LE_Scan_Enable");
 		Assert.Equal ("Stop", Text ("HCI_Scanner.ScanTxt"));
-		Assert.True (Logged ("H<- OK 15 00 00 D1 63 0E 00 00 00 01 00 20 01 "));
+		Assert.True (Logged ("H<- OK 15 00 00 D1 63 0E 00 00 00 01 00 20 01 30 00 01 00 02 01 04 03"));
 		Press ("MNG_LE_Scan_Enable");
 		Assert.Equal ("Scan", Text ("HCI_Scanner.ScanTxt"));
 		Assert.True (Logged ("H<- OK 07 00 00 D1 64 00 00"));
