@@ -38,6 +38,7 @@ public class ScannerTests : Panel
 		Assert.True (Until (() => Text ("ROMText") == "ROM Version:101"));
 		Press ("Phy_Select_1M");
 		Press ("Type_Select_Passtive");
+		Press ("Duplicate_Select_Disable");
 		Enter ("InputInterval", "0120");
 		Press ("Input_Interval_EndEditBut");
 		Assert.Equal ("Scan Interval updated", Text ("HCI_Scanner.InfoText"));
