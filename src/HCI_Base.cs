@@ -35,7 +35,7 @@ public class HCI_Base : MonoBehaviour {
 	//any button 
 	private static int hci0_r_cnt = 0;
 	
-	public static int hci0_command = 1;
+	public static int hci0_command = AT_AT;
 	private static int[] HCI_R_buf = new int[maxbuf];
 	
 	

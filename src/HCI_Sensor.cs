@@ -108,7 +108,7 @@ public class HCI_Sensor : MonoBehaviour
 				(byte)(HCI_Menu.ID0|0x30), (byte)(HCI_Menu.ID1|0x30), (byte)(HCI_Menu.ID2|0x30),
 				(byte)(HCI_Menu.ID3|0x30), (byte)(HCI_Menu.ID4|0x30), (byte)(HCI_Menu.ID5|0x30),
 				0x0D, 0x0A };
-	HCI_Base.Send_AT (x,1);
+	HCI_Base.Send_AT (x, HCI_Base.AT_AT);
 
 	}
 
@@ -162,7 +162,7 @@ public class HCI_Sensor : MonoBehaviour
 							0x30, (byte)(x[0]),(byte)(x[1]), 0x2C,
 							0x30, (byte)(y[0]),(byte)(y[1]), 
 							0x0D, 0x0A };
-			HCI_Base.Send_AT (cp,1);
+			HCI_Base.Send_AT (cp, HCI_Base.AT_AT);
 		}
 		else
 		{

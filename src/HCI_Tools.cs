@@ -225,7 +225,7 @@ public class HCI_Tools : MonoBehaviour
             AT_CMD[i] = (byte)msg[i];
         AT_CMD[AT_CMD.Length - 2] = 0x0D;
         AT_CMD[AT_CMD.Length - 1] = 0x0A;
-        HCI_Base.Send_AT(AT_CMD, 1);
+        HCI_Base.Send_AT(AT_CMD, HCI_Base.AT_AT);
     }
     private void Cancel_AutoScript()
     {
@@ -348,157 +348,157 @@ public class HCI_Tools : MonoBehaviour
         // set and stay silent.
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CFUNA, 1);
+        HCI_Base.Send_AT(AT_CFUNA, HCI_Base.AT_AT);
     }
     public void AT_CFUNS1_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CFUNS1, 1);
+        HCI_Base.Send_AT(AT_CFUNS1, HCI_Base.AT_AT);
     }
     public void AT_CFUNS4_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CFUNS4, 1);
+        HCI_Base.Send_AT(AT_CFUNS4, HCI_Base.AT_AT);
     }
     public void AT_CGSNS1_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGSNS1, 1);
+        HCI_Base.Send_AT(AT_CGSNS1, HCI_Base.AT_AT);
     }
     public void AT_CGSMS_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGSMS, 1);
+        HCI_Base.Send_AT(AT_CGSMS, HCI_Base.AT_AT);
     }
     public void AT_CPINQ_BUT()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CPINQ, 1);
+        HCI_Base.Send_AT(AT_CPINQ, HCI_Base.AT_AT);
     }
     public void AT_CGMI_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGMI, 1);
+        HCI_Base.Send_AT(AT_CGMI, HCI_Base.AT_AT);
     }
     public void AT_CGMM_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGMM, 1);
+        HCI_Base.Send_AT(AT_CGMM, HCI_Base.AT_AT);
     }
     public void AT_CGMR_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGMR, 1);
+        HCI_Base.Send_AT(AT_CGMR, HCI_Base.AT_AT);
     }
     public void AT_CEMODEQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CEMODEQ, 1);
+        HCI_Base.Send_AT(AT_CEMODEQ, HCI_Base.AT_AT);
     }
     public void AT_XCBANDQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_XCBANDQ, 1);
+        HCI_Base.Send_AT(AT_XCBANDQ, HCI_Base.AT_AT);
     }
     public void AT_CMEEQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CMEEQ, 1);
+        HCI_Base.Send_AT(AT_CMEEQ, HCI_Base.AT_AT);
     }
     public void AT_CMEES1_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CMEES1, 1);
+        HCI_Base.Send_AT(AT_CMEES1, HCI_Base.AT_AT);
     }
     public void AT_CNECQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CNECQ, 1);
+        HCI_Base.Send_AT(AT_CNECQ, HCI_Base.AT_AT);
     }
     public void AT_CNECS24_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CNECS24, 1);
+        HCI_Base.Send_AT(AT_CNECS24, HCI_Base.AT_AT);
     }
     public void AT_CGEREPQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGEREPQ, 1);
+        HCI_Base.Send_AT(AT_CGEREPQ, HCI_Base.AT_AT);
     }
     public void AT_CGDCONTQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGDCONTQ, 1);
+        HCI_Base.Send_AT(AT_CGDCONTQ, HCI_Base.AT_AT);
     }
     public void AT_CGACTQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGACTQ, 1);
+        HCI_Base.Send_AT(AT_CGACTQ, HCI_Base.AT_AT);
     }
     public void AT_CGEREPS1_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CGEREPS1, 1);
+        HCI_Base.Send_AT(AT_CGEREPS1, HCI_Base.AT_AT);
     }
     public void AT_CINDS1_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CINDS1, 1);
+        HCI_Base.Send_AT(AT_CINDS1, HCI_Base.AT_AT);
     }
     public void AT_CEREGS2_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CEREGS2, 1);
+        HCI_Base.Send_AT(AT_CEREGS2, HCI_Base.AT_AT);
     }
     public void AT_CEREGQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CEREGQ, 1);
+        HCI_Base.Send_AT(AT_CEREGQ, HCI_Base.AT_AT);
     }
     public void AT_CESQS1_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CESQS1, 1);
+        HCI_Base.Send_AT(AT_CESQS1, HCI_Base.AT_AT);
     }
     public void AT_CESQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CESQ, 1);
+        HCI_Base.Send_AT(AT_CESQ, HCI_Base.AT_AT);
     }
     public void AT_XSIMS1_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_XSIMS1, 1);
+        HCI_Base.Send_AT(AT_XSIMS1, HCI_Base.AT_AT);
     }
     public void AT_XSIMQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_XSIMQ, 1);
+        HCI_Base.Send_AT(AT_XSIMQ, HCI_Base.AT_AT);
     }
     /// <summary>
     /// The method name differs from the array name, but it sends AT_CIMI. Scripts invoke it by the
@@ -508,19 +508,19 @@ public class HCI_Tools : MonoBehaviour
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_CIMI, 1);
+        HCI_Base.Send_AT(AT_CIMI, HCI_Base.AT_AT);
     }
     public void AT_COPSQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_COPSQ, 1);
+        HCI_Base.Send_AT(AT_COPSQ, HCI_Base.AT_AT);
     }
     public void AT_XCBAND_But()
     {
         if (auto_script_on == false)
         GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_XCBAND, 1);
+        HCI_Base.Send_AT(AT_XCBAND, HCI_Base.AT_AT);
     }
     /// <summary>
     /// The trailing comment lists the mode arguments carried in AT_SYSMODESM.
@@ -529,18 +529,18 @@ public class HCI_Tools : MonoBehaviour
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_SYSMODESM, 1);
+        HCI_Base.Send_AT(AT_SYSMODESM, HCI_Base.AT_AT);
     }
     public void AT_XSYSMN1_But() // SYSMODESN = 0,1,0,0/
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_SYSMODESN, 1);
+        HCI_Base.Send_AT(AT_SYSMODESN, HCI_Base.AT_AT);
     }
     public void AT_XSYSMQ_But()
     {
         if (auto_script_on == false)
             GetComponent<AudioSource>().PlayOneShot(sound_btn);
-        HCI_Base.Send_AT(AT_SYSMODESQ, 1);
+        HCI_Base.Send_AT(AT_SYSMODESQ, HCI_Base.AT_AT);
     }
 }
