@@ -136,9 +136,9 @@ public class HCI_Base : MonoBehaviour {
 		tempscroll = infoScroll;
 		// Resets the receive buffer, since static state outlives a scene reload.
 		Clear_RX_Buf ();
-		hci_sensor = (HCI_Sensor) FindObjectOfType (typeof(HCI_Sensor)); 
-		hci_scanner = (HCI_Scanner)FindObjectOfType (typeof(HCI_Scanner));
-		hci_tools = (HCI_Tools)FindObjectOfType (typeof(HCI_Tools));
+		hci_sensor = FindObjectOfType<HCI_Sensor> ();
+		hci_scanner = FindObjectOfType<HCI_Scanner> ();
+		hci_tools = FindObjectOfType<HCI_Tools> ();
 		infostruct = InfoText.GetComponent<Text> ();
 		infostruct.color = Color.black;
 		comstruct = ComText.GetComponent<Text> ();

@@ -20,19 +20,14 @@ namespace UnityEngine
 			return !ReferenceEquals (o, null) && !o.destroyed;
 		}
 
-		public static Object FindObjectOfType (Type type)
+		public static T FindObjectOfType<T> () where T : Object
 		{
 			foreach (GameObject go in GameObject.all)
 				if (go.activeSelf)
 					foreach (Component c in go.components)
-						if (type.IsInstanceOfType (c))
-							return c;
+						if (c is T found)
+							return found;
 			return null;
-		}
-
-		public static T FindObjectOfType<T> () where T : Object
-		{
-			return (T)FindObjectOfType (typeof(T));
 		}
 	}
 
