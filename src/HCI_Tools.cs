@@ -105,7 +105,7 @@ public class HCI_Tools : MonoBehaviour
         signal_changeing = false;
         SignalH = 0;
         SignalL = 0;
-        SingalBut.GetComponent<Button>().image.sprite = SingalImg0;
+        SingalBut.image.sprite = SingalImg0;
     
         Redraw_Cat_M1_NB1();
     }
@@ -123,32 +123,32 @@ public class HCI_Tools : MonoBehaviour
             if (SignalH >= 56)
             {
                 Debug.Log("SignalH >= 8");
-                SingalBut.GetComponent<Button>().image.sprite = SingalImg5;
+                SingalBut.image.sprite = SingalImg5;
             }
             else if (SignalH >= 55)
             {
                 Debug.Log("SignalH >= 7");
-                SingalBut.GetComponent<Button>().image.sprite = SingalImg4;
+                SingalBut.image.sprite = SingalImg4;
             }
             else if (SignalH >= 54)
             {
                 Debug.Log("SignalH >= 6");
-                SingalBut.GetComponent<Button>().image.sprite = SingalImg3;
+                SingalBut.image.sprite = SingalImg3;
             }
             else if (SignalH >= 52)
             {
                 Debug.Log("SignalH >= 4");
-                SingalBut.GetComponent<Button>().image.sprite = SingalImg2;
+                SingalBut.image.sprite = SingalImg2;
             }
             else if (SignalH >= 50)
             {
                 Debug.Log("SignalH >= 2");
-                SingalBut.GetComponent<Button>().image.sprite = SingalImg1;
+                SingalBut.image.sprite = SingalImg1;
             }
             else
         {
                 Debug.Log("SignalH too small");
-                SingalBut.GetComponent<Button>().image.sprite = SingalImg0;
+                SingalBut.image.sprite = SingalImg0;
             }
             // While unregistered, each signal update schedules a registration query 1.5 s later,
             // so polling continues for as long as signal reports keep arriving.
@@ -162,7 +162,7 @@ public class HCI_Tools : MonoBehaviour
         if (band_change)
         { 
             band_change = false;
-            BandTxt.GetComponent<Text>().text = "Band: " + BandH + BandL;
+            BandTxt.text = "Band: " + BandH + BandL;
         }
         if(register_changeing)
         {
@@ -172,9 +172,9 @@ public class HCI_Tools : MonoBehaviour
             if (Register_Stauts == 49 || Register_Stauts == 53)
             {
                 if(HCI_Menu.CAT_NB1==1)
-                       LTE_NB1but.GetComponent<Button>().image.sprite = BackG;
+                       LTE_NB1but.image.sprite = BackG;
                 else
-                       LTE_M1but.GetComponent<Button>().image.sprite = BackG;
+                       LTE_M1but.image.sprite = BackG;
             }
             else
             {
@@ -191,13 +191,13 @@ public class HCI_Tools : MonoBehaviour
     {
         if (HCI_Menu.CAT_NB1==1)
         {
-              LTE_NB1but.GetComponent<Button>().image.sprite = SelectYes;
-              LTE_M1but.GetComponent<Button>().image.sprite = SelectNo;
+              LTE_NB1but.image.sprite = SelectYes;
+              LTE_M1but.image.sprite = SelectNo;
         }
         else
         { 
-             LTE_NB1but.GetComponent<Button>().image.sprite = SelectNo;
-             LTE_M1but.GetComponent<Button>().image.sprite = SelectYes;
+             LTE_NB1but.image.sprite = SelectNo;
+             LTE_M1but.image.sprite = SelectYes;
         }
     }
     /// <summary>
@@ -208,7 +208,7 @@ public class HCI_Tools : MonoBehaviour
     {
         Register_Stauts = 0;
         Redraw_Cat_M1_NB1();
-        SingalBut.GetComponent<Button>().image.sprite = SingalImg0;
+        SingalBut.image.sprite = SingalImg0;
         Debug.Log("Port_Connected");
     }
     /// <summary>
