@@ -229,9 +229,8 @@ public class SerialPortIni : MonoBehaviour
             // These bytes are written once, immediately after a successful open. They are
             // converted through a UTF8 string, so they go out through the port's text encoding
             // rather than as a raw byte write.
-            byte[] cat = { 0x01, 0x03, 0x0C, 0x00 };
-            string cat_s = System.Text.Encoding.UTF8.GetString(cat);
-            port.Write(cat_s);
+            byte[] hci_reset = { 0x01, 0x03, 0x0C, 0x00 };
+            port.Write(System.Text.Encoding.UTF8.GetString(hci_reset));
         }
     }
 
