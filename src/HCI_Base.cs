@@ -654,25 +654,25 @@ public class HCI_Base : MonoBehaviour {
 		}
 		
 
-		//HCI_R_buf[0] 25 : Berry   5:pasion fruit
+		// '%' replies
 		if (HCI_R_buf [0] == 0x25) {
 			// Bytes are ASCII: 67 69 83 81 58 is "CESQ:" after the leading '%', and 44 at index 9
-			// is the comma. So in "%CSCQ:23," the two signal digits sit at indexes 7 and 8 and are
+			// is the comma. So in "%CESQ: 23," the two signal digits sit at indexes 7 and 8 and are
 			// kept as raw ASCII codes, e.g. '2','3' gives SignalH=50, SignalL=51.
-			if (HCI_R_buf [1] == 67 && HCI_R_buf [2] == 69 && HCI_R_buf [3] == 83 && HCI_R_buf [4] == 81 && HCI_R_buf [5] == 58 && HCI_R_buf[9] ==44) {  //%CSCQ:99,  Signal
+			if (HCI_R_buf [1] == 67 && HCI_R_buf [2] == 69 && HCI_R_buf [3] == 83 && HCI_R_buf [4] == 81 && HCI_R_buf [5] == 58 && HCI_R_buf[9] ==44) {  //%CESQ: 99,  Signal
 				HCI_Tools.SignalH =HCI_R_buf [7]; HCI_Tools.SignalL = HCI_R_buf [8] ;
 				HCI_Tools.signal_changeing=true;
 				Debug.Log("Singal="+HCI_Tools.SignalH+HCI_Tools.SignalL);
 			}
 			// "%XCBAND:" puts the band digits at indexes 9 and 10; a '(' (40) there marks a list
-			// reply and is skipped. Example: "%XCBAND:28" gives BandH='2', BandL='8'.
+			// reply and is skipped. Example: "%XCBAND: 28" gives BandH='2', BandL='8'.
 			if (HCI_R_buf [1] == 88 && HCI_R_buf [2] == 67 && HCI_R_buf [3] == 66 && HCI_R_buf [4] == 65 && HCI_R_buf [5] == 78 && HCI_R_buf [6] == 68 && HCI_R_buf[9] != 40) {  //%XCBAND:28,
 				HCI_Tools.BandH =(char) HCI_R_buf [9]; HCI_Tools.BandL=(char) HCI_R_buf [10];
 				HCI_Tools.band_change=true;
 				Debug.Log("Band="+HCI_Tools.BandH+HCI_Tools.BandL);
 			}
 		}//HCI_R_buf[0] =25
-		//pasion fruit
+		// '+' replies
 		if (HCI_R_buf [0] == 0x2B) {
 			if (HCI_R_buf [1] == 67 && HCI_R_buf [2] == 69 && HCI_R_buf [3] == 83 && HCI_R_buf [4] == 81 && HCI_R_buf [5] == 58) {  //+CESQ:99,99,255,255,99,99   Signal
 				// The last value of "+CESQ:" is read from the line end: cnt-1 and cnt-2 are LF and
@@ -680,16 +680,16 @@ public class HCI_Base : MonoBehaviour {
 				// For "...,99,255\r\n" those are '2','5','5', which is the not-known value, and
 				// the signal flag stays unset.
 				HCI_Tools.SignalH =HCI_R_buf [hci0_r_cnt-4]; HCI_Tools.SignalL = HCI_R_buf [hci0_r_cnt-3] ;
-				int tempe_7 = HCI_R_buf [hci0_r_cnt - 5];
-				if ((tempe_7 == 50)&& (HCI_Tools.SignalH == 53) &&(HCI_Tools.SignalL == 53)){
+				int signal_hundreds = HCI_R_buf [hci0_r_cnt - 5];
+				if ((signal_hundreds == 50)&& (HCI_Tools.SignalH == 53) &&(HCI_Tools.SignalL == 53)){
 					Debug.Log("Singal=255 Unknow");
 				}else{
 					HCI_Tools.signal_changeing = true;
 					Debug.Log("Singal="+HCI_Tools.SignalH+HCI_Tools.SignalL);
 				}				
 			}else if (HCI_R_buf [1] == 67 && HCI_R_buf [2] == 69 && HCI_R_buf [3] == 82 && HCI_R_buf [4] == 69 &&  HCI_R_buf [5] == 71 && HCI_R_buf [6] == 58) {  //+CEREG:A,1000   //status
-				// Index 10 is the stat digit after "+CEREG:" and a one-character field plus comma,
-				// e.g. "+CEREG:0,1" has '1' there. '1' (49) sets registered home and '5' (53)
+				// Index 10 is the stat digit after "+CEREG: ", a one-character field and a comma,
+				// e.g. "+CEREG: 0,1" has '1' there. '1' (49) sets registered home and '5' (53)
 				// roaming; any other value raises the change flag and leaves Register_Stauts as it
 				// was.
 				if (HCI_R_buf [10] == 49) { //+CEREG:A,1
