@@ -469,8 +469,8 @@ public class HCI_Scanner : MonoBehaviour
 
 	/// <summary>
 	/// Works as a toggle: a second press clears the flag and label and sends the disable request.
-	/// Starting sends the filled enable request. x refers to the field
-	/// array itself, not a copy, so the written settings stay in MNG_LE_EXT_SCAN_ENABLE_REQ. Each
+	/// Starting sends the filled enable request. x refers to the field array itself, not a copy,
+	/// so the written settings stay in MNG_LE_EXT_SCAN_ENABLE_REQ. Each
 	/// 16-bit setting goes low byte first; an interval of 0x0120, for example, gives x[11] = 0x20
 	/// and x[12] = 0x01. The byte casts keep only the low 8 bits, so a stored 300 becomes 44.
 	/// </summary>
@@ -511,8 +511,7 @@ public class HCI_Scanner : MonoBehaviour
 
 	/// <summary>
 	/// While scanning, the flag and label are reset, the disable request is sent and Send_Conn_Req
-	/// is delayed by 0.5 s. When
-	/// idle, Send_Conn_Req runs at once.
+	/// is delayed by 0.5 s. When idle, Send_Conn_Req runs at once.
 	/// </summary>
 	public void MNG_LE_Conn_But ()
 	{
